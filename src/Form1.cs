@@ -11,9 +11,9 @@ namespace MyKad_Reading
     /// </summary>
     public class Form1 : Form
     {
-        protected readonly Button buttonRead = new Button { Text = "Read", Dock = DockStyle.Top };
-        protected readonly PictureBox pictureBoxPhoto = new PictureBox { Dock = DockStyle.Left, Width = 120, SizeMode = PictureBoxSizeMode.Zoom };
-        protected readonly TextBox textBoxInfo = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true };
+        private readonly Button buttonRead = new Button { Text = "Read", Dock = DockStyle.Top };
+        private readonly PictureBox pictureBoxPhoto = new PictureBox { Dock = DockStyle.Left, Width = 120, SizeMode = PictureBoxSizeMode.Zoom };
+        private readonly TextBox textBoxInfo = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true };
 
         public Form1()
         {
