@@ -12,7 +12,7 @@ namespace MyKad_Reading.Tests
         [Fact]
         public void ReadShowsCardNoCardAndFailure()
         {
-            string dir = ProgramTests.Folder(true, "mode:1\nimagePath1:\ndobFormat:yyyy.MM.dd\n");
+            string dir = ProgramTests.Folder(true, "mode:1\nimagePath1:");
             string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "key_validation.log");
             File.Delete(log);
             string cwd = Directory.GetCurrentDirectory();
@@ -28,7 +28,7 @@ namespace MyKad_Reading.Tests
 
                     read.PerformClick();
                     Assert.Contains("900517145678", info.Text);
-                    Assert.Contains("1990.05.17", info.Text);
+                    Assert.Contains("17/05/1990", info.Text);
                     Assert.NotNull(photo.Image);
 
                     File.Delete("card.json");
