@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
 using myKad;
@@ -28,9 +29,8 @@ namespace MyKad_Reading
                         return tag_val[1];
                 }
             }
-            // With no matching tag the loop ends with val null, so callers get null rather than an
-            // empty string.
-            return val;
+            // With no matching tag callers get an empty string, as for a tag with no value.
+            return val ?? "";
         }
 
         /// <summary>
@@ -73,9 +73,9 @@ namespace MyKad_Reading
                             // colons, e.g. C;\pics becomes C:\pics.
                             string filepath = getSetting("imagePath1").Replace(';', ':').TrimEnd('\\') + "/" + mKadData.IC + "_full.png";
                             if (getSetting("image") == "1")
-                                img.Save(getSetting("imagePath1").Replace(';', ':').TrimEnd('\\') + "/" + mKadData.IC + "_full.jpg");
+                                img.Save(getSetting("imagePath1").Replace(';', ':').TrimEnd('\\') + "/" + mKadData.IC + "_full.jpg", ImageFormat.Jpeg);
                             else
-                                img.Save(getSetting("imagePath1").Replace(';', ':').TrimEnd('\\') + "/" + mKadData.IC + "_full.png");
+                                img.Save(getSetting("imagePath1").Replace(';', ':').TrimEnd('\\') + "/" + mKadData.IC + "_full.png", ImageFormat.Png);
                         }
                     }
                     {

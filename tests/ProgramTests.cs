@@ -56,6 +56,7 @@ namespace MyKad_Reading.Tests
             Run(dir);
             Assert.Contains("\"fullImage\":null", File.ReadAllText(Path.Combine(dir, "mykadresult.txt")));
             Assert.Empty(Directory.GetFiles(dir, "*_full.*"));
+            Run(Folder(true, "mode:00"), "mykadresult.txt");
 
             dir = Folder(false, "mode:00\nimagePath1:DIR");
             File.WriteAllText(Path.Combine(dir, "mykadresult.txt"), "stale");
