@@ -12,7 +12,7 @@ namespace MyKad_Reading
     {
         /// <summary>
         /// Reads configuration.txt from the working directory on every call; each line is tag:value
-        /// split on the first two colons only.
+        /// split on every colon.
         /// </summary>
         public static string getSetting(string tag)
         {
@@ -30,7 +30,7 @@ namespace MyKad_Reading
                 }
             }
             // With no matching tag callers get an empty string, as for a tag with no value.
-            return val ?? "";
+            return "";
         }
 
         /// <summary>
