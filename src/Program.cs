@@ -58,9 +58,8 @@ namespace MyKad_Reading
                 // Clears the previous result first so a failed or empty read leaves no stale JSON
                 // for the consuming software.
                 File.Delete(@"mykadresult.txt");
-                MYKadData mKadData = null;
                 // Photo data is requested only when an image folder is configured.
-                mKadData = wyTechSDK.readMyKad(getSetting("imagePath1") != "", getSetting("dobFormat"));
+                MYKadData mKadData = wyTechSDK.readMyKad(getSetting("imagePath1") != "", getSetting("dobFormat"));
                 if (mKadData != null)
                 {
                     if (mKadData.fullImage != null)
@@ -71,20 +70,17 @@ namespace MyKad_Reading
                         {
                             // Semicolons stand in for the drive colon because the config splits on
                             // colons, e.g. C;\pics becomes C:\pics.
-                            string filepath = getSetting("imagePath1").Replace(';', ':').TrimEnd('\\') + "/" + mKadData.IC + "_full.png";
                             if (getSetting("image") == "1")
                                 img.Save(getSetting("imagePath1").Replace(';', ':').TrimEnd('\\') + "/" + mKadData.IC + "_full.jpg", ImageFormat.Jpeg);
                             else
                                 img.Save(getSetting("imagePath1").Replace(';', ':').TrimEnd('\\') + "/" + mKadData.IC + "_full.png", ImageFormat.Png);
                         }
                     }
-                    {
-                        // JSON is written whenever card data exists, even without a photo or image
-                        // folder.
-                        string json = JsonConvert.SerializeObject(mKadData);
-                        Console.WriteLine(json);
-                        File.WriteAllText("mykadresult.txt", json);
-                    }
+                    // JSON is written whenever card data exists, even without a photo or image
+                    // folder.
+                    string json = JsonConvert.SerializeObject(mKadData);
+                    Console.WriteLine(json);
+                    File.WriteAllText("mykadresult.txt", json);
                 }
             }
             else
